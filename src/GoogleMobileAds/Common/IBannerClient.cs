@@ -1,0 +1,33 @@
+using System;
+
+namespace GoogleMobileAds.Common
+{
+    /// <summary>
+    /// The banner is created with unit id, size and position, then loaded, shown, hidden or
+    /// destroyed. Its lifecycle is reported through these events.
+    /// </summary>
+    internal interface IBannerClient
+    {
+        event EventHandler<EventArgs> OnAdLoaded;
+
+        event EventHandler<GoogleMobileAds.Api.AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        event EventHandler<EventArgs> OnAdOpening;
+
+        event EventHandler<EventArgs> OnAdClosed;
+
+        event EventHandler<EventArgs> OnAdLeavingApplication;
+
+        void CreateBannerView(string adUnitId,
+                                   GoogleMobileAds.Api.AdSize adSize,
+                                   GoogleMobileAds.Api.AdPosition position);
+
+        void LoadAd(GoogleMobileAds.Api.AdRequest request);
+
+        void ShowBannerView();
+
+        void HideBannerView();
+
+        void DestroyBannerView();
+    }
+}
