@@ -92,7 +92,7 @@ public class GameManager : Singleton<GameManager>
 		// Reported 5 s after start. GPGS drops it if sign-in has not finished by then.
 		yield return new WaitForSeconds(5.0f);
 		
-		Singleton<GPGS>.Instance.unlockAchievement("YOUR_ACHIEVEMENT_ID_1");
+		Singleton<GPGS>.Instance.unlockAchievement(GPGSIDs.achievement_welcome);
 	}
 	
 	public void Update()

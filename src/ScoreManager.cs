@@ -41,19 +41,19 @@ public class ScoreManager : Singleton<ScoreManager>
 				switch (combo)
 				{
 				case 4:
-					Singleton<GPGS>.Instance.unlockAchievement("YOUR_ACHIEVEMENT_ID_2");
+					Singleton<GPGS>.Instance.unlockAchievement(GPGSIDs.achievement_4_combo);
 					break;
 				case 8:
-					Singleton<GPGS>.Instance.unlockAchievement("YOUR_ACHIEVEMENT_ID_3");
+					Singleton<GPGS>.Instance.unlockAchievement(GPGSIDs.achievement_8_combo);
 					break;
 				case 16:
-					Singleton<GPGS>.Instance.unlockAchievement("YOUR_ACHIEVEMENT_ID_4");
+					Singleton<GPGS>.Instance.unlockAchievement(GPGSIDs.achievement_16_combo);
 					break;
 				case 32:
-					Singleton<GPGS>.Instance.unlockAchievement("YOUR_ACHIEVEMENT_ID_5");
+					Singleton<GPGS>.Instance.unlockAchievement(GPGSIDs.achievement_32_combo);
 					break;
 				case 64:
-					Singleton<GPGS>.Instance.unlockAchievement("YOUR_ACHIEVEMENT_ID_6");
+					Singleton<GPGS>.Instance.unlockAchievement(GPGSIDs.achievement_64_combo);
 					break;
 				}
 				
@@ -102,16 +102,16 @@ public class ScoreManager : Singleton<ScoreManager>
 			StopCoroutine(calculateScoreCoroutine);
 			calculateScoreCoroutine = null;
 			
-			Singleton<GPGS>.Instance.reportScoreToLeaderboard(score, "YOUR_LEADERBOARD_ID");
+			Singleton<GPGS>.Instance.reportScoreToLeaderboard(score, GPGSIDs.leaderboard_ranking);
 			
 			// This is the streak at game end, not the best streak of the game.
-			Singleton<GPGS>.Instance.incrementAchievement("YOUR_ACHIEVEMENT_ID_7", combo);
-			Singleton<GPGS>.Instance.incrementAchievement("YOUR_ACHIEVEMENT_ID_8", combo);
-			Singleton<GPGS>.Instance.incrementAchievement("YOUR_ACHIEVEMENT_ID_9", combo);
+			Singleton<GPGS>.Instance.incrementAchievement(GPGSIDs.achievement_100_combo, combo);
+			Singleton<GPGS>.Instance.incrementAchievement(GPGSIDs.achievement_200_combo, combo);
+			Singleton<GPGS>.Instance.incrementAchievement(GPGSIDs.achievement_400_combo, combo);
 
-			Singleton<GPGS>.Instance.incrementAchievement("YOUR_ACHIEVEMENT_ID_10", score);
-			Singleton<GPGS>.Instance.incrementAchievement("YOUR_ACHIEVEMENT_ID_11", score);
-			Singleton<GPGS>.Instance.incrementAchievement("YOUR_ACHIEVEMENT_ID_12", score);
+			Singleton<GPGS>.Instance.incrementAchievement(GPGSIDs.achievement_500_score, score);
+			Singleton<GPGS>.Instance.incrementAchievement(GPGSIDs.achievement_1000_score, score);
+			Singleton<GPGS>.Instance.incrementAchievement(GPGSIDs.achievement_2000_score, score);
 			
 			// Returns true only when the saved best is beaten. A tie is not a record.
 			if (score > PlayerPrefs.GetInt("Best Score", 0))
