@@ -172,6 +172,10 @@ public class BlockController : Singleton<BlockController>
 			// the next one.
 			block = null;
 		}
+
+		// A rotation time of zero or less snaps inside StartCoroutine, whose body has then already
+		// cleared the handle, so it is not kept.
+		if(blockRotationTime <= 0f) rotateCoroutine = null;
 	}
 
 	// Rotate around local origin

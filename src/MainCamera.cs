@@ -67,7 +67,10 @@ public class MainCamera : Singleton<MainCamera>
 			moveCoroutine = null;
 		}
 		
-		moveCoroutine = StartCoroutine(_move(to, time));
+		// A time of zero or less snaps at once: the body ends inside StartCoroutine, so its handle
+		// is not kept.
+		Coroutine coroutine = StartCoroutine(_move(to, time));
+		moveCoroutine = time > 0.0f ? coroutine : null;
 	}
 	
 	private IEnumerator _move(Vector3 to, float time)
@@ -98,7 +101,9 @@ public class MainCamera : Singleton<MainCamera>
 			rotateAroundCoroutine = null;
 		}
 		
-		rotateAroundCoroutine = StartCoroutine(_rotateAround(point, axis, angle, time));
+		// As in move, a time of zero or less ends at once.
+		Coroutine coroutine = StartCoroutine(_rotateAround(point, axis, angle, time));
+		rotateAroundCoroutine = time > 0.0f ? coroutine : null;
 	}
 	
 	private IEnumerator _rotateAround(Vector3 point, Vector3 axis, float angle, float time)
@@ -140,7 +145,9 @@ public class MainCamera : Singleton<MainCamera>
 			zoomCoroutine = null;
 		}
 		
-		zoomCoroutine = StartCoroutine(_zoom(to, time));
+		// As in move, a time of zero or less ends at once.
+		Coroutine coroutine = StartCoroutine(_zoom(to, time));
+		zoomCoroutine = time > 0.0f ? coroutine : null;
 	}
 
 	private IEnumerator _zoom(float to, float time)

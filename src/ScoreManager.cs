@@ -78,7 +78,7 @@ public class ScoreManager : Singleton<ScoreManager>
 			{
 				combo = 0;
 				score += defaultScore;
-				Singleton<UIManager>.Instance.setBlockCountIncrement(1);
+				Singleton<UIManager>.Instance.setBlockCountIncrement(defaultScore);
 			}
 			
 			accumulatedTime = 0.0f;

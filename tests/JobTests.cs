@@ -67,6 +67,22 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
+	public void ATurnWithNoTimeSnapsAndLeavesTheBlockFreeForTheNextDrag()
+	{
+		Launch();
+		Scenes.Set(BlockController.Instance, "blockRotationTime", 0.0f);
+		Run("tap Start", "wait 1");
+		Quaternion before = Newest.Rotation;
+
+		Run("drag -100 0", "drag -100 0");
+		Quaternion quarter = Quaternion.AngleAxis(90.0f, Vector3.up);
+		Assert.Equal(quarter * (quarter * before), Newest.Rotation);
+
+		Run("drag 0 -100");
+		Assert.True(Newest.UseGravity);
+	}
+
+	[Fact]
 	public void LandingScoresBringsTheNextBlockAndQuickLandingsCountCombos()
 	{
 		Launch();
@@ -89,6 +105,9 @@ public class JobTests : GameTest
 		string fourth = Run("drag 0 -100", "land", "drag 0 -100", "land", "drag 0 -100", "land");
 		Assert.Contains("Combo Count Text: 4", fourth);
 		Assert.Contains("achievement " + GPGSIDs.achievement_4_combo + " unlocked", fourth);
+
+		Scenes.Set(ScoreManager.Instance, "defaultScore", 3);
+		Assert.Contains("Block Count Increment Text: +3", Run("wait 2.5", "drag 0 -100", "land"));
 	}
 
 	[Fact]
@@ -130,6 +149,28 @@ public class JobTests : GameTest
 		Assert.Equal(position.y, camera.position.y, 3);
 		Assert.Equal(position.z, camera.position.z, 3);
 		Assert.Equal(rotation.eulerAngles.x, camera.rotation.eulerAngles.x, 3);
+	}
+
+	[Fact]
+	public void WithNoTimeTheCameraSnapsAndIsFreeForTheNextLookDown()
+	{
+		Launch();
+		Scenes.Set(GameManager.Instance, "cameraMoveUpTime", 0.0f, "cameraRotationTime", 0.0f, "cameraZoomOutTime", 0.0f);
+		Run("tap Start");
+		Assert.Equal(8.0f, CameraPose.position.y);
+		Quaternion rotation = CameraPose.rotation;
+
+		for (int lookDown = 1; lookDown <= 2; lookDown++)
+		{
+			Run("tap Camera");
+			Assert.Equal(Quaternion.AngleAxis(60.0f, Vector3.right) * rotation, CameraPose.rotation);
+			Run("wait 1.1");
+			Assert.Equal(rotation.eulerAngles.x, CameraPose.rotation.eulerAngles.x, 3);
+		}
+
+		Run("fall");
+		Assert.Equal(20.0f, MainCamera.Instance.GetComponent<Camera>().orthographicSize);
+		Assert.False(MainCamera.Instance.IsZooming);
 	}
 
 	[Fact]
