@@ -208,7 +208,7 @@ public class SoundManager : Singleton<SoundManager> {
 	
 		get{ 
 
-			return PlayerPrefs.GetInt( PlayerPrefsKeyMute, 0 ) == 1 ? true : false;
+			return PlayerPrefs.GetInt( PlayerPrefsKeyMute, Unmuted ) == Muted;
 
 		} set{ 
 
