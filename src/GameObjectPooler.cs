@@ -20,7 +20,7 @@ public class GameObjectPooler : MonoBehaviour
 		
 		for (int i = 0; i < pooledAmount; i++)
 		{
-			GameObject newObject = Instantiate(pooledObject) as GameObject;
+			GameObject newObject = Instantiate(pooledObject);
 			newObject.SetActive(false);
 			pooledObjects.Add(newObject);
 		}
@@ -42,7 +42,7 @@ public class GameObjectPooler : MonoBehaviour
 		
 		if (willGrow)
 		{
-			GameObject newObject = Instantiate(pooledObject) as GameObject;
+			GameObject newObject = Instantiate(pooledObject);
 			newObject.SetActive(false);
 			pooledObjects.Add(newObject);
 			return newObject;
