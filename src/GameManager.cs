@@ -277,7 +277,7 @@ public class GameManager : Singleton<GameManager>
 					}
 					else
 					{
-						Singleton<GameManager>.Instance.initBlockChangeCount();
+						initBlockChangeCount();
 					}
 				}
 			}
