@@ -4,7 +4,7 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>
-/// The rules that the jobs rest on: combos, records, change counts, drags, colours, ads and the store.
+/// The rules that the features rest on: combos, records, change counts, drags, colours, ads and the store.
 /// </summary>
 public class RuleTests : GameTest
 {

@@ -3,9 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test for each job of the game, run through the example's scenes and commands.
+/// One test for each feature of the game, run through the example's scenes and commands.
 /// </summary>
-public class JobTests : GameTest
+public class FeatureTests : GameTest
 {
 	[Fact]
 	public void LaunchFadesInTheMenuPlaysMusicShowsTheBannerAndUnlocksWelcomeAfterFiveSeconds()
